@@ -107,14 +107,11 @@ namespace AutoLoL.Shared
 
         public static readonly string GAME_DIRECTORY = Path.Combine(DATA_DIRECTORY, "Game");
 
-        /// <summary>
-        /// These have no initializer, so they stay null unless a static constructor assigns them.
-        /// </summary>
-        public static readonly string CHAMPIONS_DIRECTORY;
-        public static readonly string CHAMPIONS_XML_FILE;
+        public static readonly string CHAMPIONS_DIRECTORY = Path.Combine(GAME_DIRECTORY, "Champions");
+        public static readonly string CHAMPIONS_XML_FILE = Path.Combine(CHAMPIONS_DIRECTORY, "Champions.xml");
 
-        public static readonly string ITEMS_DIRECTORY;
-        public static readonly string ITEMS_XML_FILE;
+        public static readonly string ITEMS_DIRECTORY = Path.Combine(GAME_DIRECTORY, "Items");
+        public static readonly string ITEMS_XML_FILE = Path.Combine(ITEMS_DIRECTORY, "Items.xml");
 
         public static readonly string MASTERIES_DIRECTORY = Path.Combine(GAME_DIRECTORY, "Masteries");
         public static readonly string MASTERIES_XML_FILE = Path.Combine(MASTERIES_DIRECTORY, "Masteries.xml");

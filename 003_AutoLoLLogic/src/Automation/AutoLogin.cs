@@ -50,7 +50,7 @@ namespace AutoLoL.Logic.Automation
                     bool caps = (Win32.GetKeyState(Win32.VirtualKeyStates.VK_CAPITAL) == 1);
 
                     Point p;
-                    // The cursor position is read here but not put back in the shown code.
+                    // Remember the cursor position so it can be put back afterwards.
                     Win32.GetCursorPos(out p);
 
                     // Then we'll focus the username box and type the name in it.
@@ -85,6 +85,7 @@ namespace AutoLoL.Logic.Automation
                     kSim.TextEntry(password);
                     
                     kSim.KeyPress(VirtualKeyCode.RETURN);
+                    Win32.SetCursorPos(p.X, p.Y);
 
                     // Let the input through again.
                     Win32.BlockInput(false);
