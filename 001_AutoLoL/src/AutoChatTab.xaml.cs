@@ -152,7 +152,7 @@ namespace AutoLoL
                 messageBoxText += GetTextRecursive(item, 1);
             }
 
-            ConfirmDialog dialog = new ConfirmDialog(Window.GetWindow(this), messageBoxText, "Export", false, true)
+            ConfirmDialog dialog = new ConfirmDialog(Window.GetWindow(this), messageBoxText, "Export", false, "Ok")
             {
                 Width = 500,
                 Height = 400

@@ -61,7 +61,7 @@ namespace AutoLoL
             this.SetDataTabsEnabled(false);
 
             // Create AutoChatTab
-            this.AutoChatTabItem.Content = new AutoChatTab();
+            this.AutoChatTabItem.Content = new Tabs.AutoChatTab();
 
             // Repositories have to be set before any factory is queried below.
             ItemFactory.Instance.SetRepository(new RafItemRepository());
@@ -152,6 +152,7 @@ namespace AutoLoL
             this.SettingsTab_OnSettingsSaved();
 
             this.NewsWindowsFormsHost.Visibility = Visibility.Visible;
+            this.WebBrowser.Navigate(Constants.NEWS_PAGE_URL);
 
             // Game data loads only after the folder check, while the Builds and Models tabs stay
             // disabled.
@@ -439,7 +440,7 @@ namespace AutoLoL
 
         private void TimersButton_Click(object sender, RoutedEventArgs e)
         {
-            Jungle_Timers.MainWindow timers = new Jungle_Timers.MainWindow();
+            OverlayTimersDialog timers = new OverlayTimersDialog();
             timers.Show();
         }
 

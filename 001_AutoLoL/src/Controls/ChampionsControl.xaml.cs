@@ -1,5 +1,6 @@
 using AutoLoL.Entities;
 using AutoLoL.Logic;
+using AutoLoL.Logic.Factories;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,7 +29,7 @@ namespace AutoLoL.Controls
         {
             InitializeComponent();
 
-            ChampionsItemsControl.ItemsSource = ChampionRepository.GetAll();
+            ChampionsItemsControl.ItemsSource = ChampionFactory.Instance.GetAll();
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

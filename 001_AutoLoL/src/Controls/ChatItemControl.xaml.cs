@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using AutoLoL.Dialogs;
 using AutoLoL.Properties;
-using HelixToolkit.Wpf;
 
 namespace AutoLoL.Controls
 {

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using AutoLoL.Entities;
 
 namespace AutoLoL.Controls
@@ -19,4 +21,41 @@ namespace AutoLoL.Controls
     public delegate void RequestSaveBuild(object sender, RequestSaveBuildArgs e);
 
     public delegate void RequestCancelBuild(object sender, RequestCancelBuildArgs e);
+
+    public class SelectionChangedArgs : EventArgs
+    {
+        public SelectionChangedArgs(List<Champion> champions)
+        {
+            Champions = champions;
+        }
+
+        public List<Champion> Champions { get; private set; }
+    }
+
+    public class RequestCreateBuildArgs : EventArgs
+    {
+        public RequestCreateBuildArgs()
+        {
+        }
+    }
+
+    public class RequestEditBuildArgs : EventArgs
+    {
+        public RequestEditBuildArgs(ChampionBuild championBuild)
+        {
+            ChampionBuild = championBuild;
+        }
+
+        public ChampionBuild ChampionBuild { get; private set; }
+    }
+
+    public class RequestDeleteBuildsArgs : EventArgs
+    {
+        public RequestDeleteBuildsArgs(List<ChampionBuild> championBuilds)
+        {
+            ChampionBuilds = championBuilds;
+        }
+
+        public List<ChampionBuild> ChampionBuilds { get; private set; }
+    }
 }
