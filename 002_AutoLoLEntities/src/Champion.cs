@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media.Imaging;
 
-namespace AutoLoL.Entities
-{
-    public class Champion
-    {
+namespace AutoLoL.Entities {
+    public class Champion {
         public string Name { get; set; }
         public string Description { get; set; }
         public string Lore { get; set; }

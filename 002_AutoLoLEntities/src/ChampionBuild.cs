@@ -1,11 +1,8 @@
 using System;
 
-namespace AutoLoL.Entities
-{
-    public class ChampionBuild
-    {
-        public ChampionBuild()
-        {
+namespace AutoLoL.Entities {
+    public class ChampionBuild {
+        public ChampionBuild() {
             Items = new Item[6];
             SummonerSpells = new SummonerSpell[2];
         }

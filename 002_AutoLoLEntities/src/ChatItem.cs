@@ -1,21 +1,17 @@
 using System.Collections.Generic;
 
-namespace AutoLoL.Entities
-{
+namespace AutoLoL.Entities {
     /// <summary>
     /// One node of the auto chat tree: a leaf holds a message, a node with Children a menu.
     /// </summary>
-    public class ChatItem
-    {
+    public class ChatItem {
         /// <summary>
         /// Used by the settings file when it reads the tree back.
         /// </summary>
-        public ChatItem()
-        {
+        public ChatItem() {
         }
 
-        public ChatItem(int index, string title)
-        {
+        public ChatItem(int index, string title) {
             Index = index;
             Title = title;
         }

@@ -1,9 +1,7 @@
 using System.Windows.Media.Imaging;
 
-namespace AutoLoL.Entities
-{
-    public class Item
-    {
+namespace AutoLoL.Entities {
+    public class Item {
         public int ItemId { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 
-namespace AutoLoL.Entities
-{
-    public class Mastery : INotifyPropertyChanged
-    {
+namespace AutoLoL.Entities {
+    public class Mastery : INotifyPropertyChanged {
         private int _rank;
 
         public int MasteryId { get; set; }
@@ -37,11 +35,9 @@ namespace AutoLoL.Entities
         /// </summary>
         public List<string> Descriptions { get; set; }
 
-        public int Rank
-        {
+        public int Rank {
             get { return _rank; }
-            set
-            {
+            set {
                 _rank = value;
                 OnPropertyChanged("Rank");
             }
@@ -49,10 +45,8 @@ namespace AutoLoL.Entities
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected virtual void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
+        protected virtual void OnPropertyChanged(string propertyName) {
+            if (PropertyChanged != null) {
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }

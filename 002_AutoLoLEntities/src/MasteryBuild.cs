@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace AutoLoL.Entities
-{
-    public class MasteryBuild
-    {
-        public MasteryBuild(IEnumerable<MasteryTree> masteryTrees)
-        {
+namespace AutoLoL.Entities {
+    public class MasteryBuild {
+        public MasteryBuild(IEnumerable<MasteryTree> masteryTrees) {
             MasteryTrees = new ReadOnlyCollection<MasteryTree>(masteryTrees.ToList());
         }
 
@@ -24,12 +21,9 @@ namespace AutoLoL.Entities
         /// <summary>
         /// The spells whose mastery has a rank in this build; null while SummonerSpells is null.
         /// </summary>
-        public SummonerSpell[] ImprovedSummonerSpells
-        {
-            get
-            {
-                if (SummonerSpells == null)
-                {
+        public SummonerSpell[] ImprovedSummonerSpells {
+            get {
+                if (SummonerSpells == null) {
                     return null;
                 }
 
@@ -41,8 +35,7 @@ namespace AutoLoL.Entities
         /// <summary>
         /// The build string: one digit per mastery, trees in order, masteries in build string order.
         /// </summary>
-        public override string ToString()
-        {
+        public override string ToString() {
             return string.Concat(MasteryTrees.SelectMany(t => t.Masteries).Select(m => m.Rank.ToString()));
         }
     }

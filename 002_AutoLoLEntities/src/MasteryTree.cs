@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace AutoLoL.Entities
-{
-    public class MasteryTree
-    {
+namespace AutoLoL.Entities {
+    public class MasteryTree {
         /// <summary>
         /// The masteries are kept in build string order: by row, then by column.
         /// </summary>
-        public MasteryTree(string name, IEnumerable<Mastery> masteries)
-        {
+        public MasteryTree(string name, IEnumerable<Mastery> masteries) {
             Name = name;
             Masteries = new ReadOnlyCollection<Mastery>(masteries.OrderBy(m => m.Row).ThenBy(m => m.Column).ToList());
         }
@@ -18,8 +15,7 @@ namespace AutoLoL.Entities
         public string Name { get; private set; }
         public ReadOnlyCollection<Mastery> Masteries { get; private set; }
 
-        public int Points
-        {
+        public int Points {
             get { return Masteries.Sum(m => m.Rank); }
         }
 
@@ -27,10 +23,8 @@ namespace AutoLoL.Entities
         /// Adds one rank when the mastery is below its max rank, the earlier rows hold its required
         /// points and its prerequisite is at max rank. Returns whether the rank was added.
         /// </summary>
-        public bool AddRank(Mastery mastery)
-        {
-            if (mastery.Rank >= mastery.MaxRank || !IsAvailable(mastery))
-            {
+        public bool AddRank(Mastery mastery) {
+            if (mastery.Rank >= mastery.MaxRank || !IsAvailable(mastery)) {
                 return false;
             }
 
@@ -42,17 +36,14 @@ namespace AutoLoL.Entities
         /// Removes one rank unless that leaves a ranked mastery of this tree without its row points
         /// or its prerequisite. Returns whether the rank was removed.
         /// </summary>
-        public bool RemoveRank(Mastery mastery)
-        {
-            if (mastery.Rank <= 0)
-            {
+        public bool RemoveRank(Mastery mastery) {
+            if (mastery.Rank <= 0) {
                 return false;
             }
 
             mastery.Rank--;
 
-            if (Masteries.Any(m => m.Rank > 0 && !IsAvailable(m)))
-            {
+            if (Masteries.Any(m => m.Rank > 0 && !IsAvailable(m))) {
                 mastery.Rank++;
                 return false;
             }
@@ -60,15 +51,12 @@ namespace AutoLoL.Entities
             return true;
         }
 
-        private bool IsAvailable(Mastery mastery)
-        {
-            if (Masteries.Where(m => m.Row < mastery.Row).Sum(m => m.Rank) < mastery.RequiredPoints)
-            {
+        private bool IsAvailable(Mastery mastery) {
+            if (Masteries.Where(m => m.Row < mastery.Row).Sum(m => m.Rank) < mastery.RequiredPoints) {
                 return false;
             }
 
-            if (mastery.PrereqId != 0)
-            {
+            if (mastery.PrereqId != 0) {
                 var prereq = Masteries.FirstOrDefault(m => m.MasteryId == mastery.PrereqId);
                 return prereq != null && prereq.Rank >= prereq.MaxRank;
             }

@@ -1,12 +1,9 @@
-namespace AutoLoL.Entities
-{
+namespace AutoLoL.Entities {
     /// <summary>
     /// One file inside a game archive. Data stays null until RafManager.SetRafFileData reads it.
     /// </summary>
-    public class RafFile
-    {
-        public RafFile(string path, string datFilePath, uint dataOffset, uint dataSize)
-        {
+    public class RafFile {
+        public RafFile(string path, string datFilePath, uint dataOffset, uint dataSize) {
             Path = path;
             PathChunks = path.Split('/');
             DatFilePath = datFilePath;

@@ -1,9 +1,7 @@
 using System.Windows.Media.Imaging;
 
-namespace AutoLoL.Entities
-{
-    public class SummonerSpell
-    {
+namespace AutoLoL.Entities {
+    public class SummonerSpell {
         public string Name { get; set; }
         public string Description { get; set; }
         public BitmapSource IconBitmapImage { get; set; }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using AutoLoL.Dialogs;
 using AutoLoL.Entities;
 
@@ -36,11 +35,6 @@ namespace AutoLoL.Controls
 
             if (championBuild != null && RequestEditBuild != null)
                 RequestEditBuild(this, new RequestEditBuildArgs(championBuild));
-        }
-
-        private void BuildsListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
-        {
-            EditButton_Click(sender, e);
         }
 
         private void DeleteButton_Click(object sender, RoutedEventArgs e)
