@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -40,6 +41,7 @@ namespace AutoLoL
         private BuildsTab _buildsTab;
         private BackgroundWorker _updateBackgroundWorker;
         private BackgroundWorker _dataBackgroundWorker;
+        private msforms.AxHost.ConnectionPointCookie _webBrowserEventsCookie;
 
         #endregion
 
@@ -153,6 +155,8 @@ namespace AutoLoL
 
             this.NewsWindowsFormsHost.Visibility = Visibility.Visible;
             this.WebBrowser.Navigate(Constants.NEWS_PAGE_URL);
+            // Navigate has created the ActiveX control, so its pop-ups can be sent to WebBrowser_NewWindow3.
+            _webBrowserEventsCookie = new msforms.AxHost.ConnectionPointCookie(this.WebBrowser.ActiveXInstance, new WebBrowserEvents(this), typeof(DWebBrowserEvents2));
 
             // Game data loads only after the folder check, while the Builds and Models tabs stay
             // disabled.
@@ -434,6 +438,33 @@ namespace AutoLoL
 
             // Always cancelled, so the embedded browser never opens its own pop-up window.
             Cancel = true;
+        }
+
+        /// <summary>
+        /// The NewWindow3 event of the browser control's event interface, which the WinForms
+        /// WebBrowser does not expose.
+        /// </summary>
+        [ComImport, Guid("34A715A0-6587-11D0-924A-0020AFC7AC4D"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+        public interface DWebBrowserEvents2
+        {
+            [DispId(273)]
+            void NewWindow3([In, Out, MarshalAs(UnmanagedType.IDispatch)] ref object ppDisp, [In, Out] ref bool Cancel, uint dwFlags, [MarshalAs(UnmanagedType.BStr)] string bstrUrlContext, [MarshalAs(UnmanagedType.BStr)] string bstrUrl);
+        }
+
+        [ClassInterface(ClassInterfaceType.None)]
+        public class WebBrowserEvents : DWebBrowserEvents2
+        {
+            private MainWindow _mainWindow;
+
+            public WebBrowserEvents(MainWindow mainWindow)
+            {
+                _mainWindow = mainWindow;
+            }
+
+            public void NewWindow3(ref object ppDisp, ref bool Cancel, uint dwFlags, string bstrUrlContext, string bstrUrl)
+            {
+                _mainWindow.WebBrowser_NewWindow3(ref ppDisp, ref Cancel, dwFlags, bstrUrlContext, bstrUrl);
+            }
         }
 
         #endregion
