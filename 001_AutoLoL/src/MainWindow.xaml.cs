@@ -155,7 +155,8 @@ namespace AutoLoL
 
             this.NewsWindowsFormsHost.Visibility = Visibility.Visible;
             this.WebBrowser.Navigate(Constants.NEWS_PAGE_URL);
-            // Navigate has created the ActiveX control, so its pop-ups can be sent to WebBrowser_NewWindow3.
+            // Navigate has created the ActiveX control, so its pop-ups can now be sent to
+            // WebBrowser_NewWindow3.
             _webBrowserEventsCookie = new msforms.AxHost.ConnectionPointCookie(this.WebBrowser.ActiveXInstance, new WebBrowserEvents(this), typeof(DWebBrowserEvents2));
 
             // Game data loads only after the folder check, while the Builds and Models tabs stay
