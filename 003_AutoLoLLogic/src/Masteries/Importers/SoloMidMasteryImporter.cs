@@ -1,39 +1,13 @@
-using System;
-using System.Net;
-using System.Text.RegularExpressions;
-
 namespace AutoLoL.Logic.Masteries.Importers
 {
     /// <summary>
     /// A build page on solomid.net: its mastery calculator link carries the build string.
     /// </summary>
-    public class SoloMidMasteryImporter : IMasteryImporter
+    public class SoloMidMasteryImporter : PageMasteryImporter
     {
-        private static readonly Regex BUILD_LINK = new Regex(@"masteries/calculator\?build=(\d+)");
-
-        public bool Select(string input)
+        public SoloMidMasteryImporter()
+            : base("solomid.net", @"masteries/calculator\?build=(\d+)", "SoloMid")
         {
-            Uri uri;
-            return Uri.TryCreate(input, UriKind.Absolute, out uri) &&
-                   (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps) &&
-                   (uri.Host == "solomid.net" || uri.Host.EndsWith(".solomid.net"));
-        }
-
-        /// <summary>
-        /// Downloads the page; null when it holds no build link.
-        /// </summary>
-        public string Import(string input)
-        {
-            using (var webClient = new WebClient())
-            {
-                var match = BUILD_LINK.Match(webClient.DownloadString(input));
-                return match.Success ? match.Groups[1].Value : null;
-            }
-        }
-
-        public override string ToString()
-        {
-            return "SoloMid";
         }
     }
 }
