@@ -130,7 +130,7 @@ namespace AutoLoL
                 {
                     App.Current.Shutdown();
 
-                    break;
+                    return;
                 }
             }
 
@@ -173,6 +173,13 @@ namespace AutoLoL
 
         private void DataBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // Without the game data the Builds and Models tabs stay disabled.
+            if (e.Error != null)
+            {
+                new ExceptionDialog(e.Error).ShowDialog();
+                return;
+            }
+
             this.SetDataTabsEnabled(true);
         }
 
@@ -373,11 +380,11 @@ namespace AutoLoL
 
                     if (File.Exists(launcherPath))
                     {
-                        // Set before Process.Start, so an exception thrown by Start is swallowed
-                        // without showing the error dialog.
-                        hasLaunched = true;
-
                         Process.Start(launcherPath);
+
+                        // Set after Process.Start, so an exception thrown by Start shows the error
+                        // dialog.
+                        hasLaunched = true;
                     }
                 }
             }

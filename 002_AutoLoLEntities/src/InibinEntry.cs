@@ -194,8 +194,9 @@ namespace AutoLoL.Entities {
                 length++;
             }
 
-            // Only the bytes before the NUL are decoded. An immediate NUL gives an empty string.
-            var value = Encoding.ASCII.GetString(buffer, offset, length);
+            // Only the bytes before the NUL are decoded, one char per byte value. An immediate NUL
+            // gives an empty string.
+            var value = Encoding.GetEncoding("iso-8859-1").GetString(buffer, offset, length);
 
             var sb = new StringBuilder();
             foreach (var c in value) {

@@ -169,14 +169,14 @@ namespace AutoLoL.Updater
             }
             catch (Exception ex)
             {
-                StatusTextBox.Text += "An unexpected error occured =(";
-                StatusTextBox.Text += "";
+                StatusTextBox.Text += "An unexpected error occured =(" + Environment.NewLine;
+                StatusTextBox.Text += "" + Environment.NewLine;
 
-                StatusTextBox.Text += "Please try again by restarting the updater or download the latest version from CodePlex (http://autolol.codeplex.com/).";
-                StatusTextBox.Text += "We are sorry for the inconvenience.";
-                StatusTextBox.Text += "";
-                StatusTextBox.Text += "Error report:";
-                StatusTextBox.Text += ex.ToString();
+                StatusTextBox.Text += "Please try again by restarting the updater or download the latest version from CodePlex (http://autolol.codeplex.com/)." + Environment.NewLine;
+                StatusTextBox.Text += "We are sorry for the inconvenience." + Environment.NewLine;
+                StatusTextBox.Text += "" + Environment.NewLine;
+                StatusTextBox.Text += "Error report:" + Environment.NewLine;
+                StatusTextBox.Text += ex.ToString() + Environment.NewLine;
                 StatusTextBox.ScrollToEnd();
                 ShowElements(this.RestartButton, this.LaunchButton);
             }
@@ -206,14 +206,14 @@ namespace AutoLoL.Updater
                 _installWorker.RunWorkerAsync();
             else
             {
-                StatusTextBox.Text += "An unexpected error occured =(";
-                StatusTextBox.Text += "";
+                StatusTextBox.Text += "An unexpected error occured =(" + Environment.NewLine;
+                StatusTextBox.Text += "" + Environment.NewLine;
 
-                StatusTextBox.Text += "Please try again by restarting the updater or download the latest version from CodePlex (http://autolol.codeplex.com/).";
-                StatusTextBox.Text += "We are sorry for the inconvenience.";
-                StatusTextBox.Text += "";
-                StatusTextBox.Text += "Error report:";
-                StatusTextBox.Text += e.Error.ToString();
+                StatusTextBox.Text += "Please try again by restarting the updater or download the latest version from CodePlex (http://autolol.codeplex.com/)." + Environment.NewLine;
+                StatusTextBox.Text += "We are sorry for the inconvenience." + Environment.NewLine;
+                StatusTextBox.Text += "" + Environment.NewLine;
+                StatusTextBox.Text += "Error report:" + Environment.NewLine;
+                StatusTextBox.Text += e.Error.ToString() + Environment.NewLine;
                 StatusTextBox.ScrollToEnd();
                 ShowElements(this.RestartButton, this.LaunchButton);
             }
@@ -234,6 +234,8 @@ namespace AutoLoL.Updater
 
                 _installWorker.ReportProgress(0, "Extracting update...");
                 Thread.Sleep(300);
+                bool hasExtractErrors = false;
+                string installPath = Path.GetFullPath(".").TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 using (ZipFile zip = ZipFile.Read(TEMP_UPDATE_PATH))
                 {
                     foreach (ZipEntry zipEntry in zip)
@@ -241,15 +243,23 @@ namespace AutoLoL.Updater
                         string name = zipEntry.FileName;
                         try
                         {
+                            // An entry whose path leads out of the install folder is not extracted.
+                            if (!Path.GetFullPath(name).StartsWith(installPath, StringComparison.OrdinalIgnoreCase))
+                                throw new Exception(string.Format("'{0}' lies outside the install folder", name));
+
                             zipEntry.Extract(ExtractExistingFileAction.OverwriteSilently);
                             _installWorker.ReportProgress(0, "   Extracted: " + name);
                         }
                         catch (Exception)
                         {
                             _installWorker.ReportProgress(0, "   Error extracting file: " + name);
+                            hasExtractErrors = true;
                         }
                     }
                 }
+
+                if (hasExtractErrors)
+                    throw new Exception("Not every file of the update could be extracted");
 
                 _installWorker.ReportProgress(0, "Cleaning up...");
                 Thread.Sleep(300);

@@ -75,6 +75,11 @@ namespace AutoLoL.Controls
             {
                 ContentPresenter uiElement = ChampionsItemsControl.ItemContainerGenerator.ContainerFromItem(champion) as ContentPresenter;
 
+                // A container not generated or templated yet is skipped; Loaded applies the
+                // filter again.
+                if (uiElement == null || VisualTreeHelper.GetChildrenCount(uiElement) == 0)
+                    continue;
+
                 // Takes the root of the item template, which is the Image.
                 DependencyObject child = VisualTreeHelper.GetChild(uiElement, 0);
                 if (child != null)

@@ -85,8 +85,8 @@ namespace AutoLoL.Dialogs
         private void Importer_DoWork(object sender, DoWorkEventArgs e)
         {
             // The argument is an anonymous type, so its members are read through dynamic. If no
-            // source was selected, importer is null, Import throws, and the catch turns that into
-            // a null result.
+            // source was selected, importer is null, Import throws, and the catch passes that on
+            // as the result.
             dynamic arg = e.Argument;
             IMasteryImporter importer = arg.Importer;
             string input = arg.Input;
@@ -95,16 +95,19 @@ namespace AutoLoL.Dialogs
             {
                 e.Result = importer.Import(input);
             }
-            catch
+            catch (Exception ex)
             {
-                e.Result = null;
+                e.Result = ex;
             }
         }
 
         private void Importer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {                    
             // DoWork catches every exception, so reading Result here cannot rethrow. A failed
-            // import ends as a null ImportResult.
+            // import is shown, then ends as a null ImportResult.
+            if (e.Result is Exception)
+                new ConfirmDialog(this, ((Exception)e.Result).Message, "Error", false, "Ok", null).ShowDialog();
+
             ImportResult = e.Result as string;
             Close();
         }

@@ -96,6 +96,12 @@ namespace AutoLoL.Dialogs
             Close();
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            _timer.Stop();
+            base.OnClosed(e);
+        }
+
         private void IconButton_Click(object sender, RoutedEventArgs e)
         {
             var button = sender as Button;

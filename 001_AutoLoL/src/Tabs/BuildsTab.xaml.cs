@@ -78,7 +78,7 @@ namespace AutoLoL.Tabs
         }
 
         /// <summary>
-        /// The editor changes the build in place, so the list is read again from the files.
+        /// The list is read again from the files, which drops a new build that was never saved.
         /// </summary>
         private void EditBuildControl_RequestCancelBuild(object sender, RequestCancelBuildArgs e)
         {

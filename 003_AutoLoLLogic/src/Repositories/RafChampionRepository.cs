@@ -81,8 +81,10 @@ namespace AutoLoL.Logic.Repositories
                 // The folder name is the second-to-last path part, e.g. "Foo" for the path above.
                 var directoryName = file.PathChunks[file.PathChunks.Length - 2];
 
-                // These keys are read without a check. A missing one throws outside the try,
-                // ending the whole load with nothing cached.
+                // A file missing the name, description, lore or icon key is skipped.
+                if (!data.ContainsKey(82690155) || !data.ContainsKey(3747042364) ||
+                    !data.ContainsKey(4243215483) || !data.ContainsKey(3606610482)) continue;
+
                 var displayNameKey = data[82690155].GetString();
                 var descriptionKey = data[3747042364].GetString();
                 var loreKey = data[4243215483].GetString();

@@ -58,6 +58,9 @@ namespace AutoLoL.Logic.Repositories
                 // Only items whose flag bit is set are kept.
                 if (!data.ContainsKey(1169232412) || !data[1169232412].GetBit()) continue;
 
+                // A file missing the name, description or icon key is skipped.
+                if (!data.ContainsKey(2120726765) || !data.ContainsKey(3747042364) || !data.ContainsKey(4278916085)) continue;
+
                 var displayNameKey = data[2120726765].GetString();
                 var descriptionKey = data[3747042364].GetString();
 
