@@ -65,17 +65,7 @@ namespace AutoLoL.Entities {
         public uint GetInt32() {
             // BitConverter reads in machine byte order and throws if fewer than four bytes remain
             // from ValueOffset.
-            var buffer = Buffer;
-            var offset = ValueOffset;
-
-            try {
-                BitConverter.ToInt32(buffer, offset).ToString();
-            }
-            catch (Exception) {
-                // ignored
-            }
-
-            return BitConverter.ToUInt32(buffer, offset);
+            return BitConverter.ToUInt32(Buffer, ValueOffset);
         }
 
 
@@ -84,11 +74,7 @@ namespace AutoLoL.Entities {
         /// </summary>
         /// <returns>Byte.</returns>
         public byte GetInt8() {
-            var buffer = Buffer;
-            var offset = ValueOffset;
-            var number = buffer[offset];
-
-            return number;
+            return Buffer[ValueOffset];
         }
 
         /// <summary>
@@ -96,17 +82,7 @@ namespace AutoLoL.Entities {
         /// </summary>
         /// <returns>UInt32.</returns>
         public uint GetInt16() {
-            var buffer = Buffer;
-            var offset = ValueOffset;
-
-            try {
-                BitConverter.ToInt16(buffer, offset).ToString();
-            }
-            catch (Exception) {
-                // ignored
-            }
-
-            return BitConverter.ToUInt16(buffer, offset);
+            return BitConverter.ToUInt16(Buffer, ValueOffset);
         }
 
         /// <summary>
@@ -114,13 +90,9 @@ namespace AutoLoL.Entities {
         /// </summary>
         /// <returns>UInt32.</returns>
         public uint GetByte10() {
-            var buffer = Buffer;
-            var offset = ValueOffset;
             // A stored byte scaled by ten. For example, 0x19 (25) gives 250, so results range from
             // 0 to 2550.
-            var number = buffer[offset] * 10u;
-
-            return number;
+            return Buffer[ValueOffset] * 10u;
         }
 
         /// <summary>
@@ -128,11 +100,7 @@ namespace AutoLoL.Entities {
         /// </summary>
         /// <returns>Float.</returns>
         public float GetFloat() {
-            var buffer = Buffer;
-            var offset = ValueOffset;
-            var number = BitConverter.ToSingle(buffer, offset);
-
-            return number;
+            return BitConverter.ToSingle(Buffer, ValueOffset);
         }
 
         /// <summary>
@@ -142,8 +110,7 @@ namespace AutoLoL.Entities {
         public bool GetBit() {
             // BitNumber picks one bit of the byte. For example, BitNumber 3 masks 0x08, so a byte
             // of 0x0A yields true.
-            var result = (Buffer[ValueOffset] & (1 << BitNumber)) != 0x00;
-            return result;
+            return (Buffer[ValueOffset] & (1 << BitNumber)) != 0x00;
         }
 
         /// <summary>
@@ -236,10 +203,9 @@ namespace AutoLoL.Entities {
                     break;
 
                 case 1: // 32-bit Single-Precision Float
-                    var value = GetFloat();
                     // The "g" format follows the current culture, so the decimal separator can
                     // differ between machines.
-                    result = value.ToString("g");
+                    result = GetFloat().ToString("g");
                     break;
 
                 case 2:
