@@ -329,10 +329,10 @@ namespace AutoLoL.Updater
             XDocument xDoc;
             using (XmlReader reader = XmlReader.Create(UPDATES_URL, settings))
                 xDoc = XDocument.Load(reader);
-            return xDoc.Root.Elements("update").Where(c => c.Attribute("version") != null && c.Attribute("url") != null).Select(e => new Update()
+            return xDoc.Root.Elements("update").Where(c => c.Attribute("version") != null && c.Attribute("url") != null).Select(u => new Update()
             {
-                Version = new Version(e.Attribute("version").Value),
-                Url = e.Attribute("url").Value
+                Version = new Version(u.Attribute("version").Value),
+                Url = u.Attribute("url").Value
             }).ToList();
             
         }

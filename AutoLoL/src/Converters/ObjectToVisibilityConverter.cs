@@ -36,21 +36,21 @@ namespace AutoLoL.Converters
             if (value != null)
             {
                 // Any value that is not null, bool, int or string counts as visible.
-                var visible = new bool?(true);
+                bool? visible = true;
 
                 if (value is bool)
                 {
-                    visible = new bool?((bool)value);
+                    visible = (bool)value;
                 }
                 else if (value is int)
                 {
                     // Only int is tested here, so other number types such as long or double are
                     // always visible, even when zero.
-                    visible = new bool?(((int)value) > 0);
+                    visible = ((int)value) > 0;
                 }
                 else if (value is string)
                 {
-                    visible = new bool?(((string)value).ToString().Length > 0);
+                    visible = ((string)value).Length > 0;
                 }
 
                 if (visible.HasValue && visible.Value)

@@ -11,7 +11,7 @@ namespace AutoLoL.Dialogs
 {
     public partial class ImportDialog : Window
     {
-        private BackgroundWorker _importer;
+        private BackgroundWorker _importWorker;
         private List<IMasteryImporter> _importers;
 
         public string ImportResult { get; private set; }
@@ -32,10 +32,10 @@ namespace AutoLoL.Dialogs
             ImportButton.IsDefault = true;
             CancelButton.IsCancel = true;
 
-            _importer = new BackgroundWorker();
-            _importer.WorkerReportsProgress = true;
-            _importer.DoWork += Importer_DoWork;
-            _importer.RunWorkerCompleted += Importer_RunWorkerCompleted;
+            _importWorker = new BackgroundWorker();
+            _importWorker.WorkerReportsProgress = true;
+            _importWorker.DoWork += ImportWorker_DoWork;
+            _importWorker.RunWorkerCompleted += ImportWorker_RunWorkerCompleted;
         }
 
         private void InputTextBox_KeyUp(object sender, KeyEventArgs e)
@@ -67,7 +67,7 @@ namespace AutoLoL.Dialogs
             var input = InputTextBox.Text;
             var arg = new { Importer = importer, Input = input };
 
-            _importer.RunWorkerAsync(arg);
+            _importWorker.RunWorkerAsync(arg);
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
@@ -82,7 +82,7 @@ namespace AutoLoL.Dialogs
             e.Handled = true;
         }
 
-        private void Importer_DoWork(object sender, DoWorkEventArgs e)
+        private void ImportWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             // The argument is an anonymous type, so its members are read through dynamic. If no
             // source was selected, importer is null, Import throws, and the catch passes that on
@@ -101,7 +101,7 @@ namespace AutoLoL.Dialogs
             }
         }
 
-        private void Importer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void ImportWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {                    
             // DoWork catches every exception, so reading Result here cannot rethrow. A failed
             // import is shown, then ends as a null ImportResult.

@@ -70,9 +70,9 @@ namespace AutoLoL.Dialogs
             LolmFiles = new ObservableCollection<LolmListItem>();
         }
 
-        private void ChangeChampion(object sender)
+        private void ChangeChampion(object parameter)
         {
-            var item = sender as LolmListItem;
+            var item = parameter as LolmListItem;
 
             var dlg = new ChampionDialog(ParentWindow, ChampionFactory.Instance.GetAll().ToList(), false, false);
             dlg.ShowDialog();
@@ -146,14 +146,13 @@ namespace AutoLoL.Dialogs
 
                 foreach (var path in files)
                 {
-                    var lolmFile = path;
                     // One file can hold several builds, and each becomes its own row carrying the
                     // same file path.
-                    var champions = LolmMasteryImporter.Import(path, ChampionFactory.Instance, MasteryFactory.Instance);
+                    var championBuilds = LolmMasteryImporter.Import(path, ChampionFactory.Instance, MasteryFactory.Instance);
 
-                    foreach (var champBuild in champions)
+                    foreach (var champBuild in championBuilds)
                     {
-                        LolmFiles.Add(new LolmListItem(lolmFile, champBuild));
+                        LolmFiles.Add(new LolmListItem(path, champBuild));
                     }
                 }
 

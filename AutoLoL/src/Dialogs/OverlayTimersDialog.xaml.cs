@@ -78,16 +78,16 @@ namespace AutoLoL.Dialogs
         {
             // Releasing mouse capture and sending a caption-area button-down hands the drag to the
             // system, so the window moves as if its title bar had been grabbed.
-            IntPtr helper = new WindowInteropHelper(this).Handle;
+            IntPtr handle = new WindowInteropHelper(this).Handle;
             Win32.ReleaseCapture();
-            Win32.SendMessage(helper, Win32.WM_NCLBUTTONDOWN, Win32.HT_CAPTION, 0);
+            Win32.SendMessage(handle, Win32.WM_NCLBUTTONDOWN, Win32.HT_CAPTION, 0);
         }
 
         private void Timer_Tick(object sender, EventArgs e)
         {
-            foreach (var way in _timers)
+            foreach (var timerInfo in _timers)
             {
-                way.Invalidate();
+                timerInfo.Invalidate();
             }
         }
 

@@ -54,15 +54,15 @@ namespace AutoLoL.Tabs
         {
             // Multiple selection is turned off in the constructor, so only the first champion is
             // used.
-            Champion c = e.Champions[0];
-            if (c.Skins == null)
+            Champion champion = e.Champions[0];
+            if (champion.Skins == null)
             {
                 // Skins are loaded on first selection and then kept on the champion.
-                ChampionFactory.Instance.SetSkins(c);
+                ChampionFactory.Instance.SetSkins(champion);
             }
 
-            this.SkinSelectListBox.ItemsSource = c.Skins;
-            if (c.Skins.Count > 0)
+            this.SkinSelectListBox.ItemsSource = champion.Skins;
+            if (champion.Skins.Count > 0)
             {
                 // Selecting index 0 raises SkinSelectListBox_SelectionChanged, which shows the
                 // first skin.
@@ -79,8 +79,6 @@ namespace AutoLoL.Tabs
                 {
                    RafManager.Instance.SetRafFileData(skin.DdsRafFile);
                    RafManager.Instance.SetRafFileData(skin.SknRafFile);
-                    byte[] ddsData = skin.DdsRafFile.Data;
-                    byte[] sknData = skin.SknRafFile.Data;
 
                     this.SknFileNameTextBlock.Text = Path.GetFileNameWithoutExtension(skin.SknFileName);
                     this.DdsFileNameTextBlock.Text = Path.GetFileNameWithoutExtension(skin.DdsFileName);

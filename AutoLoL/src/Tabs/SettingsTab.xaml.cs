@@ -30,16 +30,16 @@ namespace AutoLoL.Tabs
 
             // Each item's Tag carries the setting value, so GetItemFromTag can find the selection
             // again from saved settings.
-            foreach (int index in Constants.AUTOCHAT_MODIFIER_KEYS.Keys)
+            foreach (int modifierKey in Constants.AUTOCHAT_MODIFIER_KEYS.Keys)
             {
-                ModifierKeyComboBox.Items.Add(new ComboBoxItem() { Tag = index, Content = new TextBlock() { Text = Constants.AUTOCHAT_MODIFIER_KEYS[index] } });
+                ModifierKeyComboBox.Items.Add(new ComboBoxItem() { Tag = modifierKey, Content = new TextBlock() { Text = Constants.AUTOCHAT_MODIFIER_KEYS[modifierKey] } });
             }
 
-            foreach (int[] index in Constants.AUTOCHAT_KEYS.Keys)
+            foreach (int[] keys in Constants.AUTOCHAT_KEYS.Keys)
             {
                 // Key arrays are stored as a comma-joined tag, e.g. {17,65} becomes "17,65", and
                 // SaveButton_Click splits it back into ints.
-                KeysComboBox.Items.Add(new ComboBoxItem() { Tag = String.Join(",", index), Content = new TextBlock() { Text = Constants.AUTOCHAT_KEYS[index] } });
+                KeysComboBox.Items.Add(new ComboBoxItem() { Tag = String.Join(",", keys), Content = new TextBlock() { Text = Constants.AUTOCHAT_KEYS[keys] } });
             }
 
             UpdateFromUserSettings();
