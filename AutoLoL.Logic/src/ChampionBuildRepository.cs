@@ -21,7 +21,7 @@ namespace AutoLoL.Logic
             return new ChampionBuild()
             {
                 Champion = champion,
-                Guide = "[h1]Guide[/h1]\r\n[br]\r\n[b]Welcome summoner![/b][br]\r\n[br]\r\nYou can use this window to add a [i]Guide[/i] to your [i]Champion Build[/i].[br]\r\nWe support some [url=http://en.wikipedia.org/wiki/BBCode]BBCode[/url] tags you can use to [color=red][size=1]make[/size][/color] [color=blue][size=2]your[/size][/color] [color=green][size=3]guide[/size][/color] [color=orange][size=4]look[/size][/color] [color=pink][size=5]awesome![/size][/color][br]\r\n[br]\r\nClick the [i]Edit[/i] button to start editing your guide right now or press the [i]Help[/i] button if you need help.[br]\r\n[br]\r\nHave fun![br]\r\nThe AutoLoL team",
+                Guide = Constants.DEFAULT_BUILD_GUIDE,
                 MasteryBuild = masteryRepository.GetMasteryBuild()
             };
         }
@@ -166,8 +166,8 @@ namespace AutoLoL.Logic
                 // A fresh mastery build is filled from the stored string rather than reusing a
                 // shared instance.
                 var masteryBuild = masteryRepository.GetMasteryBuild();
-                var mbm = new MasteryBuildManager(masteryBuild, MasteryFactory.Instance, SummonerSpellFactory.Instance);
-                mbm.FromString(masteryStr);
+                var masteryBuildManager = new MasteryBuildManager(masteryBuild, MasteryFactory.Instance, SummonerSpellFactory.Instance);
+                masteryBuildManager.FromString(masteryStr);
 
                 if (champion != null)
                 {

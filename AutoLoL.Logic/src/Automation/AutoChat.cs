@@ -160,7 +160,7 @@ namespace AutoLoL.Logic.Automation
                             // Sending is refused when the selected item still has children, when
                             // under two seconds have passed since the last message, or when any
                             // blocking key is still held.
-                            if (_selectedChatItem.Children != null || (DateTime.Now - _lastMessageSend).TotalSeconds < 2 || _preventKeyStatus.Values.Contains(true))
+                            if (_selectedChatItem.Children != null || (DateTime.Now - _lastMessageSend).TotalSeconds < Constants.AUTOCHAT_MIN_INTERVAL || _preventKeyStatus.Values.Contains(true))
                             {
                                 _errorSound.Play();
                             }
@@ -200,10 +200,10 @@ namespace AutoLoL.Logic.Automation
             {
                 // The last piece is shorter: for a 40 character text the pieces start at 0, 15 and
                 // 30, and the last has 15 - (30 + 15 - 40) = 10 characters.
-                int toIndex = CHUNK_SIZE - Math.Max(i + CHUNK_SIZE - text.Length, 0);
-                var sub = text.Substring(i, toIndex);
+                int chunkLength = CHUNK_SIZE - Math.Max(i + CHUNK_SIZE - text.Length, 0);
+                var chunk = text.Substring(i, chunkLength);
 
-                sim.TextEntry(sub);
+                sim.TextEntry(chunk);
 
                 Thread.Sleep(100);
             }

@@ -128,7 +128,7 @@ namespace AutoLoL.Logic.Game
                                 // Slot 0 is always the base skin. Other slots look up a name by
                                 // folder and index, e.g. game_character_skin_displayname_Foo_2.
                                 // They fall back to "Unknown" when the key is missing.
-                                var displayKey = "Base";
+                                var skinName = "Base";
 
                                 if (i > 0)
                                 {
@@ -136,15 +136,15 @@ namespace AutoLoL.Logic.Game
 
                                     if (FontConfigParser.Instance.ContainsKey(skinDisplayNameKey))
                                     {
-                                        displayKey = FontConfigParser.Instance.GetValue(skinDisplayNameKey);
+                                        skinName = FontConfigParser.Instance.GetValue(skinDisplayNameKey);
                                     }
                                     else
                                     {
-                                        displayKey = "Unknown";
+                                        skinName = "Unknown";
                                     }
                                 }
 
-                                xmlSkinXmlElement.Add(new XAttribute("name", displayKey));
+                                xmlSkinXmlElement.Add(new XAttribute("name", skinName));
 
                                 skinsXmlElement.Add(xmlSkinXmlElement);
                             }
@@ -308,7 +308,7 @@ namespace AutoLoL.Logic.Game
             }
         }
 
-        public void GetMasteryDataData(BackgroundWorker backgroundWorker)
+        public void GetMasteryData(BackgroundWorker backgroundWorker)
         {
             var pakFile = Path.Combine(UserSettings.Instance.LolDirectory, "Game", "HeroPak_client.zip");
             var masteryIconsFolder = Path.Combine(UserSettings.Instance.LolDirectory, "Air", "Assets", "Images", "MasteryIcons");
@@ -475,7 +475,7 @@ namespace AutoLoL.Logic.Game
                 // This loop reports no progress per spell. Only the final 100 is sent.
                 foreach (var inibinEntry in spellInibinEntries)
                 { 
-                    var inibinFileName = inibinEntry.FileName.ReplaceForwardWithBackwardSlash().Split('\\');
+                    var spellPathParts = inibinEntry.FileName.ReplaceForwardWithBackwardSlash().Split('\\');
                     var inibinFile = this.ExtractZipEntry(inibinEntry, Constants.TEMP_DIRECTORY);
                     var inibinValues = InibinParser.ParseFile(inibinFile);
 
@@ -498,8 +498,8 @@ namespace AutoLoL.Logic.Game
                         var iconPath = inibinValues[2059614685u].GetString();
 
                         // Construct the icon's path
-                        var iconPathParts = inibinFileName.ToList()
-                                .Take(inibinFileName.Length - 1).Concat(new[] { "Icons2D", iconPath }).ToList();
+                        var iconPathParts = spellPathParts.ToList()
+                                .Take(spellPathParts.Length - 1).Concat(new[] { "Icons2D", iconPath }).ToList();
 
                         xmlSpellsElement.Add(xmlSpellElement);
                     }
